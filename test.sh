@@ -1,12 +1,8 @@
 #!/usr/bin/env bash
-# Builds, prepares MariaDB (database and user dnn, the module's schema) and runs the tests.
-set -e
+# Builds and starts the site (start.sh), runs the tests, stops the site; exits with the tests' status.
 cd "$(dirname "$0")"
-dotnet build GalroVo.sln
-service mariadb start
-mariadb -e "CREATE DATABASE IF NOT EXISTS dnn; CREATE USER IF NOT EXISTS 'dnn'@'localhost' IDENTIFIED BY 'dnn'; GRANT ALL ON dnn.* TO 'dnn'@'localhost';"
-sed -e 's/{databaseOwner}/dnn./g' -e 's/{objectQualifier}/dnn_/g' 001_GalroVoSlideoutModule/src/01.00.00.SqlDataProvider | mariadb dnn
-set +e
+bash start.sh || exit 1
 MONO_IOMAP=all dotnet test GalroVo.sln --no-build
 status=$?
+bash start.sh stop
 exit $status
