@@ -43,7 +43,7 @@ public static class Site
 
     public static void ClearContent(int moduleId)
     {
-        using (MySqlConnection connection = new MySqlConnection(DotNetNuke.Common.Utilities.Config.GetConnectionString()))
+        using (MySqlConnection connection = new MySqlConnection(((SqlDataProvider)DataProvider.Instance()).ConnectionString))
         {
             connection.Open();
             MySqlCommand command = new MySqlCommand("DELETE FROM dnn_GalroVo_SlideoutModule WHERE ModuleId = @moduleId", connection);
