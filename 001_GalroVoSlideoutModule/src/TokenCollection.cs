@@ -12,9 +12,8 @@ namespace GalroVo.SlideoutModule
 
         public TokenItem this[string Token]
         {
-            // Throws KeyNotFoundException for an unknown token; a null token throws before the
-            // lookup.
-            get { return _TokenItem[Token.ToLower()]; }
+            // Gives null for an unknown token; a null token throws before the lookup.
+            get { TokenItem item; return _TokenItem.TryGetValue(Token.ToLower(), out item) ? item : null; }
             set { _TokenItem[Token.ToLower()] = value; }
         }
 

@@ -28,5 +28,6 @@ public class ViewTests
         string page = Site.Get(Site.Home);
         Assert.Contains("Trial Version, </span>", page);
         Assert.Contains("<a class=\"ModuleAction\" href=\"/Default.aspx?tabid=1&amp;ctl=ManagementCenter&amp;mid=1\">Management Center</a>", page);
+        Assert.Contains("<span class=\"Head\">GalroVo Slideout Module</span>", Site.Get(Site.ManagementCenter));
     }
 }
