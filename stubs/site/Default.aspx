@@ -10,7 +10,8 @@
 </head>
 <body>
     <form id="Form" runat="server">
-        <div class="tabs"><asp:PlaceHolder ID="TabLinks" runat="server" /></div>
+        <div class="tabs"><asp:PlaceHolder ID="TabLinks" runat="server" />
+            <asp:TextBox ID="search" runat="server" /><asp:Button ID="btnSearch" runat="server" Text="Search" /></div>
         <asp:PlaceHolder ID="ContentPane" runat="server" />
     </form>
 </body>
