@@ -30,7 +30,6 @@ namespace DotNetNuke.Framework.Providers
     public class Provider
     {
         public string Name { get; set; }
-        public string Type { get; set; }
         public NameValueCollection Attributes { get; } = new NameValueCollection();
     }
 
@@ -53,7 +52,7 @@ namespace DotNetNuke.Framework.Providers
             ProviderConfiguration config = new ProviderConfiguration { DefaultProvider = section.Attributes["defaultProvider"].Value };
             foreach (XmlNode add in section.SelectNodes("providers/add"))
             {
-                Provider provider = new Provider { Name = add.Attributes["name"].Value, Type = add.Attributes["type"]?.Value };
+                Provider provider = new Provider { Name = add.Attributes["name"].Value };
                 foreach (XmlAttribute attribute in add.Attributes) provider.Attributes.Add(attribute.Name, attribute.Value);
                 config.Providers[provider.Name] = provider;
             }

@@ -76,13 +76,11 @@ namespace DotNetNuke.Services.Search
         {
             this.Title = Title;
             this.Description = Description;
-            this.ModuleId = ModuleID;
             this.Content = Content;
         }
 
         public string Title { get; set; }
         public string Description { get; set; }
-        public int ModuleId { get; set; }
         public string Content { get; set; }
     }
 
