@@ -10,7 +10,7 @@ public class ManagementCenterTests
     private static string Click(string url, string page, string id, Dictionary<string, string> fields = null, string language = "en-US")
     {
         fields = fields ?? new Dictionary<string, string>();
-        fields["__EVENTTARGET"] = Site.Field(page, id).Length > 0 ? Site.Field(page, id) : Regex.Match(page, "__doPostBack\\(&#39;([^&]*" + id + ")&#39;").Groups[1].Value;
+        fields["__EVENTTARGET"] = Regex.Match(page, "__doPostBack\\(&#39;([^&]*" + id + ")&#39;").Groups[1].Value;
         return Site.Post(url, page, fields, language);
     }
 

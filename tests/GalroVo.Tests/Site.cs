@@ -14,9 +14,7 @@ public static class Site
 
     public static string Get(string url, string language = "en-US")
     {
-        HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Get, url);
-        request.Headers.Add("Accept-Language", language);
-        return client.SendAsync(request).Result.Content.ReadAsStringAsync().Result;
+        return Send(new HttpRequestMessage(HttpMethod.Get, url), language);
     }
 
     /// <summary>Posts the page's form back as the browser does: its hidden fields, then the given ones.</summary>
@@ -25,7 +23,11 @@ public static class Site
         Dictionary<string, string> form = Regex.Matches(page, "<input type=\"hidden\" name=\"([^\"]+)\" id=\"[^\"]*\" value=\"([^\"]*)\"")
             .Cast<Match>().ToDictionary(m => m.Groups[1].Value, m => System.Net.WebUtility.HtmlDecode(m.Groups[2].Value));
         foreach (KeyValuePair<string, string> field in fields) form[field.Key] = field.Value;
-        HttpRequestMessage request = new HttpRequestMessage(HttpMethod.Post, url) { Content = new FormUrlEncodedContent(form) };
+        return Send(new HttpRequestMessage(HttpMethod.Post, url) { Content = new FormUrlEncodedContent(form) }, language);
+    }
+
+    private static string Send(HttpRequestMessage request, string language)
+    {
         request.Headers.Add("Accept-Language", language);
         return client.SendAsync(request).Result.Content.ReadAsStringAsync().Result;
     }
