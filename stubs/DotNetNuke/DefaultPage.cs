@@ -93,7 +93,7 @@ namespace DotNetNuke.Framework
 
         private static string PlainText(string content)
         {
-            return Regex.Replace(HttpUtility.HtmlDecode(content ?? ""), "<[^>]*>", " ").Trim();
+            return HttpUtility.HtmlDecode(Regex.Replace(HttpUtility.HtmlDecode(content ?? ""), "<[^>]*>", " ")).Trim();
         }
 
         /// <summary>The search items of every module on the site whose content holds all the words.</summary>

@@ -1,7 +1,8 @@
 // Stand-in for DotNetNuke: the module, portal, tab and host entities that the module calls.
 // The portal, its tabs and module instances come from ~/Portal.xml; each module's definition
 // (friendly name, version, folder, controls, business controller) from its manifest
-// ~/DesktopModules/<folder>/*.dnn, as DotNetNuke takes them on install.
+// ~/DesktopModules/<folder>/*.dnn, as DotNetNuke takes them on install. Module settings are kept in
+// the ModuleSettings table of the site's database (stubs/site/ModuleSettings.sql).
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -12,6 +13,7 @@ using System.Web.UI;
 using System.Xml;
 using DotNetNuke.Common;
 using DotNetNuke.Entities.Portals;
+using MySqlConnector;
 
 namespace DotNetNuke.Entities.Modules
 {
@@ -33,8 +35,6 @@ namespace DotNetNuke.Entities.Modules
 
     public class ModuleController
     {
-        private static readonly Dictionary<int, Hashtable> settings = new Dictionary<int, Hashtable>();
-
         public ModuleInfo GetModule(int moduleId, int tabId)
         {
             return PortalSettings.Current.Modules.Find(m => m.ModuleID == moduleId && m.TabID == tabId);
@@ -45,21 +45,38 @@ namespace DotNetNuke.Entities.Modules
             return new ArrayList(PortalSettings.Current.Modules.FindAll(m => m.TabID == tabId));
         }
 
+        private static MySqlConnection OpenSiteDatabase()
+        {
+            MySqlConnection connection = new MySqlConnection(ConfigurationManager.ConnectionStrings["SiteSqlServer"].ConnectionString);
+            connection.Open();
+            return connection;
+        }
+
         public void UpdateModuleSetting(int moduleId, string settingName, string settingValue)
         {
-            lock (settings)
+            using (MySqlConnection connection = OpenSiteDatabase())
             {
-                if (!settings.ContainsKey(moduleId)) settings[moduleId] = new Hashtable();
-                settings[moduleId][settingName] = settingValue;
+                MySqlCommand command = new MySqlCommand("INSERT INTO ModuleSettings (ModuleID, SettingName, SettingValue) VALUES (@moduleId, @name, @value) ON DUPLICATE KEY UPDATE SettingValue = @value", connection);
+                command.Parameters.AddWithValue("@moduleId", moduleId);
+                command.Parameters.AddWithValue("@name", settingName);
+                command.Parameters.AddWithValue("@value", settingValue);
+                command.ExecuteNonQuery();
             }
         }
 
         public Hashtable GetModuleSettings(int moduleId)
         {
-            lock (settings)
+            Hashtable settings = new Hashtable();
+            using (MySqlConnection connection = OpenSiteDatabase())
             {
-                return settings.ContainsKey(moduleId) ? new Hashtable(settings[moduleId]) : new Hashtable();
+                MySqlCommand command = new MySqlCommand("SELECT SettingName, SettingValue FROM ModuleSettings WHERE ModuleID = @moduleId", connection);
+                command.Parameters.AddWithValue("@moduleId", moduleId);
+                using (MySqlDataReader reader = command.ExecuteReader())
+                {
+                    while (reader.Read()) settings[reader.GetString(0)] = reader.IsDBNull(1) ? null : reader.GetString(1);
+                }
             }
+            return settings;
         }
     }
 
@@ -163,6 +180,8 @@ namespace DotNetNuke.Entities.Portals
         public Guid GUID { get; private set; }
         public string HomeDirectory { get; private set; }
         public string DefaultLanguage { get; private set; }
+        /// <summary>The portal's enabled languages.</summary>
+        internal List<string> Languages { get; } = new List<string>();
         public string Version { get; private set; }
         public ArrayList DesktopTabs { get; } = new ArrayList();
         internal List<ModuleInfo> Modules { get; } = new List<ModuleInfo>();
@@ -184,6 +203,7 @@ namespace DotNetNuke.Entities.Portals
                 DefaultLanguage = p.GetAttribute("defaultLanguage"),
                 Version = p.GetAttribute("version")
             };
+            foreach (XmlElement language in p.SelectNodes("language")) s.Languages.Add(language.GetAttribute("code"));
             foreach (XmlElement tab in p.SelectNodes("tab"))
             {
                 int tabId = int.Parse(tab.GetAttribute("id"));

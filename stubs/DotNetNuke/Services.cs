@@ -9,15 +9,20 @@ using System.Web.UI;
 using System.Web.UI.WebControls;
 using System.Xml;
 using DotNetNuke.Entities.Modules;
+using DotNetNuke.Entities.Portals;
 
 namespace DotNetNuke.Services.Localization
 {
     public class Localization
     {
-        /// <summary>The request's UI culture, e.g. "de-DE".</summary>
+        /// <summary>The request's UI culture (e.g. "de-DE") when the portal has it enabled, else the portal's default language.</summary>
         public string CurrentCulture
         {
-            get { return Thread.CurrentThread.CurrentUICulture.Name; }
+            get
+            {
+                string culture = Thread.CurrentThread.CurrentUICulture.Name;
+                return PortalSettings.Current.Languages.Contains(culture) ? culture : PortalSettings.Current.DefaultLanguage;
+            }
         }
 
         /// <summary>The value of key in the resource file; a key without '.' gets ".Text"; null when absent.</summary>

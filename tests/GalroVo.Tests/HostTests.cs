@@ -33,6 +33,7 @@ public class HostTests
         Site.AddContent(1, "en-US", "<p>Moved & kept " + marker + "</p>");
         Site.ClearContent(2);
         Assert.Equal("", Exported(Site.Get("http://127.0.0.1:8080/Default.aspx?tabid=2&export=2")));
+        Site.AddContent(2, "en-US", "<p>Earlier content</p>");
 
         string xml = Exported(Site.Get(Site.Home + "&export=1"));
         Assert.StartsWith("<Content>", xml);

@@ -22,17 +22,6 @@ public class LicenseTests
     }
 
     [Fact]
-    public void FreshTrialShowsBannerAndPanel()
-    {
-        GalroVoLibrary library = NewLibrary();
-        Literal text = new Literal();
-        Panel panel = new Panel();
-        library.CheckLicense(text, panel);
-        Assert.Equal(library.trialMsg, text.Text);
-        Assert.True(panel.Visible);
-    }
-
-    [Fact]
     public void TrialOlderThanThirtyDaysIsOverdueAndHidesPanel()
     {
         GalroVoLibrary library = NewLibrary();

@@ -49,6 +49,7 @@ public class ManagementCenterTests
     public void EditContentSavesUpdatesPerLanguageAndShowsAnotherModule()
     {
         Site.ClearContent(1);
+        Site.ClearSettings(1);
         string marker = Guid.NewGuid().ToString("N");
         foreach (string text in new[] { "<p>First " + marker + "</p>", "<p>Second " + marker + "</p>" })
         {

@@ -45,10 +45,21 @@ public static class Site
 
     public static void ClearContent(int moduleId)
     {
+        Delete("dnn_GalroVo_SlideoutModule", moduleId);
+    }
+
+    /// <summary>Gives the module its default settings again.</summary>
+    public static void ClearSettings(int moduleId)
+    {
+        Delete("ModuleSettings", moduleId);
+    }
+
+    private static void Delete(string table, int moduleId)
+    {
         using (MySqlConnection connection = new MySqlConnection(((SqlDataProvider)DataProvider.Instance()).ConnectionString))
         {
             connection.Open();
-            MySqlCommand command = new MySqlCommand("DELETE FROM dnn_GalroVo_SlideoutModule WHERE ModuleId = @moduleId", connection);
+            MySqlCommand command = new MySqlCommand("DELETE FROM " + table + " WHERE ModuleId = @moduleId", connection);
             command.Parameters.AddWithValue("@moduleId", moduleId);
             command.ExecuteNonQuery();
         }

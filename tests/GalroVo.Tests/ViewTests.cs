@@ -7,6 +7,7 @@ public class ViewTests
     public void PanelIsClosedWithDefaultIconAndShowsTheContentOfTheRequestLanguage()
     {
         Site.ClearContent(1);
+        Site.ClearSettings(1);
         string page = Site.Get(Site.Home);
         Assert.Equal("", Site.PanelContent(page));
         Assert.Contains("src=\"/DesktopModules/GalroVo_SlideoutModule/Images/slidebar.png\"", page);
