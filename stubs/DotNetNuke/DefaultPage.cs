@@ -53,6 +53,15 @@ namespace DotNetNuke.Framework
             }
         }
 
+        /// <summary>
+        /// Writes the page without indentation: Mono's writer would put it inside a multi-line text
+        /// box, and the browser would take it into the edited text.
+        /// </summary>
+        protected override HtmlTextWriter CreateHtmlTextWriter(System.IO.TextWriter tw)
+        {
+            return new HtmlTextWriter(tw, string.Empty);
+        }
+
         private void AddModule(ModuleInfo module, string controlSrc, bool withActions)
         {
             Panel container = new Panel { CssClass = "DnnModule" };

@@ -21,19 +21,6 @@ namespace DotNetNuke.UI.UserControls
             get { return HttpUtility.HtmlEncode(txtDesktopHTML.Text); }
             set { txtDesktopHTML.Text = HttpUtility.HtmlDecode(value); }
         }
-
-        /// <summary>
-        /// Renders the text box without the page's indentation, which the browser would otherwise
-        /// take into the edited HTML.
-        /// </summary>
-        protected override void Render(HtmlTextWriter writer)
-        {
-            using (System.IO.StringWriter text = new System.IO.StringWriter())
-            {
-                base.Render(new HtmlTextWriter(text));
-                writer.Write(text.ToString());
-            }
-        }
     }
 
     public class UrlControl : UserControl
