@@ -84,13 +84,15 @@ namespace DotNetNuke.Entities.Modules
     {
         private string localResourceFile;
         private int nextActionId;
+        private Hashtable settings;
 
         public ModuleInfo ModuleConfiguration { get; set; }
         public int ModuleId { get { return ModuleConfiguration.ModuleID; } }
         public int TabId { get { return ModuleConfiguration.TabID; } }
         public int PortalId { get { return 0; } }
         public PortalSettings PortalSettings { get { return PortalSettings.Current; } }
-        public Hashtable Settings { get { return new ModuleController().GetModuleSettings(ModuleId); } }
+        /// <summary>The module's settings, read once for the control, as DotNetNuke loads them with the module.</summary>
+        public Hashtable Settings { get { return settings ?? (settings = new ModuleController().GetModuleSettings(ModuleId)); } }
         /// <summary>There is no sign-in: every visitor is the site's administrator.</summary>
         public bool IsEditable { get { return true; } }
         public string ModulePath { get { return TemplateSourceDirectory + "/"; } }
