@@ -77,7 +77,7 @@ namespace GalroVo.SlideoutModule
             try
             {
                 XmlDocument xmld = new XmlDocument();
-                string url = "http://updates.example/ModuleVersion.xml";
+                string url = "https://updates.example/ModuleVersion.xml";
                 XmlReaderSettings readerSettings = new XmlReaderSettings();
                 readerSettings.DtdProcessing = DtdProcessing.Ignore;
                 using (XmlReader reader = XmlReader.Create(url, readerSettings))

@@ -245,9 +245,8 @@ namespace GalroVo.SlideoutModule
                         // so it is present when the added control catches up on Init.
                         objModule.ModuleConfiguration = mod;
 
-                        // The ID is the file name from the last '/'. Substring keeps the slash, so
-                        // "Foo/Bar.ascx" gives "/Bar".
-                        objModule.ID = mod.ControlSrc.Substring(mod.ControlSrc.LastIndexOf('/')).Replace(".ascx", "");
+                        // The ID is the file name after the last '/', so "Foo/Bar.ascx" gives "Bar".
+                        objModule.ID = mod.ControlSrc.Substring(mod.ControlSrc.LastIndexOf('/') + 1).Replace(".ascx", "");
 
                         phContent.Controls.Add(objModule);
                     }
