@@ -26,14 +26,14 @@ dotnet build GalroVo.sln
 
 mkdir -p "$site/bin" "$module" "$site/Resources/Shared/Scripts/jquery" "$out/nginx-tmp"
 cp -r stubs/site/. "$site/"
-(cd 001_GalroVoSlideoutModule/src && find . -type f ! -name '*.cs' ! -path ./CSS/Module.css -exec cp --parents {} "$module/" \;)
-[ -f "$module/CSS/Module.css" ] || cp 001_GalroVoSlideoutModule/src/CSS/Module.css "$module/CSS/"
-cp 001_GalroVoSlideoutModule/bin/Debug/net48/*.dll "$site/bin/"
+(cd GalroVo.SlideoutModule/src && find . -type f ! -name '*.cs' ! -path ./CSS/Module.css -exec cp --parents {} "$module/" \;)
+[ -f "$module/CSS/Module.css" ] || cp GalroVo.SlideoutModule/src/CSS/Module.css "$module/CSS/"
+cp GalroVo.SlideoutModule/bin/Debug/net48/*.dll "$site/bin/"
 cp stubs/node_modules/jquery/dist/jquery.min.js "$site/Resources/Shared/Scripts/jquery/"
 
 service mariadb start
 mariadb -e "CREATE DATABASE IF NOT EXISTS dnn; CREATE USER IF NOT EXISTS 'dnn'@'localhost' IDENTIFIED BY 'dnn'; GRANT ALL ON dnn.* TO 'dnn'@'localhost';"
-sed -e 's/{databaseOwner}/dnn./g' -e 's/{objectQualifier}/dnn_/g' 001_GalroVoSlideoutModule/src/01.00.00.SqlDataProvider | mariadb dnn
+sed -e 's/{databaseOwner}/dnn./g' -e 's/{objectQualifier}/dnn_/g' GalroVo.SlideoutModule/src/01.00.00.SqlDataProvider | mariadb dnn
 mariadb dnn < stubs/site/ModuleSettings.sql
 
 MONO_IOMAP=all nohup fastcgi-mono-server4 --applications=/:"$site" --socket=tcp:127.0.0.1:9000 > "$out/fastcgi.log" 2>&1 &
