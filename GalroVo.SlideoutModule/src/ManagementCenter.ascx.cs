@@ -48,7 +48,7 @@ namespace GalroVo.SlideoutModule
                     }
                     // The message comes from the query string and is HTML-encoded before display;
                     // a "warning" parameter turns it red.
-                    lblMessage.Text = HttpUtility.HtmlEncode(Request.QueryString["Message"].ToString());
+                    lblMessage.Text = HttpUtility.HtmlEncode(Request.QueryString["Message"]);
                     lblMessage.Visible = true;
                 }
                 else

@@ -37,7 +37,7 @@ namespace GalroVo.SlideoutModule
                 {
                     // Each setting falls back to the same default that View uses when the key is
                     // missing, so an unsaved module shows the values it is really rendered with.
-                    if ((string)Settings["rblPanelPosition"] != null)
+                    if (Settings["rblPanelPosition"] != null)
                     {
                         rblPanelPosition.SelectedValue = (string)Settings["rblPanelPosition"];
                     }
@@ -46,7 +46,7 @@ namespace GalroVo.SlideoutModule
                         rblPanelPosition.SelectedValue = "left";
                     }
 
-                    if ((string)Settings["txtPanelWidth"] != null)
+                    if (Settings["txtPanelWidth"] != null)
                     {
                         txtPanelWidth.Text = (string)Settings["txtPanelWidth"];
                     }
@@ -55,7 +55,7 @@ namespace GalroVo.SlideoutModule
                         txtPanelWidth.Text = "347";
                     }
 
-                    if ((string)Settings["txtPanelHeight"] != null)
+                    if (Settings["txtPanelHeight"] != null)
                     {
                         txtPanelHeight.Text = (string)Settings["txtPanelHeight"];
                     }
@@ -64,7 +64,7 @@ namespace GalroVo.SlideoutModule
                         txtPanelHeight.Text = "316";
                     }
 
-                    if ((string)Settings["txtTop"] != null)
+                    if (Settings["txtTop"] != null)
                     {
                         txtTop.Text = (string)Settings["txtTop"];
                     }
@@ -73,7 +73,7 @@ namespace GalroVo.SlideoutModule
                         txtTop.Text = "170";
                     }
 
-                    if ((string)Settings["txtSlideoutSpeed"] != null)
+                    if (Settings["txtSlideoutSpeed"] != null)
                     {
                         txtSlideoutSpeed.Text = (string)Settings["txtSlideoutSpeed"];
                     }
@@ -96,7 +96,7 @@ namespace GalroVo.SlideoutModule
 
                     // Only a missing key falls back to false. A stored value that is not "True" or
                     // "False" makes Convert.ToBoolean throw, and that ends in the catch below.
-                    if ((string)Settings["cbExpandedInDefault"] != null)
+                    if (Settings["cbExpandedInDefault"] != null)
                     {
                         cbExpandedInDefault.Checked = Convert.ToBoolean(Settings["cbExpandedInDefault"]);
                     }
@@ -105,7 +105,7 @@ namespace GalroVo.SlideoutModule
                         cbExpandedInDefault.Checked = false;
                     }
 
-                    if ((string)Settings["cbHiddenModuleInMobileDevice"] != null)
+                    if (Settings["cbHiddenModuleInMobileDevice"] != null)
                     {
                         cbHiddenModuleInMobileDevice.Checked = Convert.ToBoolean(Settings["cbHiddenModuleInMobileDevice"]);
                     }
@@ -169,7 +169,7 @@ namespace GalroVo.SlideoutModule
             System.IO.StreamReader sr = new System.IO.StreamReader(inPath);
             // The content is trimmed, so leading or trailing whitespace in the file does not
             // survive a load-then-save round trip.
-            string str = sr.ReadToEnd().ToString().Trim();
+            string str = sr.ReadToEnd().Trim();
             sr.Close();
             return str;
         }

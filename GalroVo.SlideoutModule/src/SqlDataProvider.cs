@@ -127,12 +127,12 @@ namespace GalroVo.SlideoutModule
         public override IDataReader UpdateModule(int ModuleId, string Content, string Language)
         {
             // The returned reader holds an open connection until the caller closes it.
-            return (IDataReader)SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("UpdateModule"), ModuleId, Content, Language);
+            return SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("UpdateModule"), ModuleId, Content, Language);
         }
 
         public override IDataReader GetModule(int ModuleId, string Language)
         {
-            return (IDataReader)SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetModule"), ModuleId, Language);
+            return SqlHelper.ExecuteReader(ConnectionString, GetFullyQualifiedName("GetModule"), ModuleId, Language);
         }
 
         #endregion
