@@ -162,8 +162,7 @@ namespace GalroVo.SlideoutModule
         {
             try
             {
-                System.Collections.ArrayList p = mdcontr.GetPortalTabModules(base.PortalId, Convert.ToInt32(drpTabName.SelectedValue));
-                drpModuleName.DataSource = p;
+                drpModuleName.DataSource = mdcontr.GetPortalTabModules(base.PortalId, Convert.ToInt32(drpTabName.SelectedValue));
                 drpModuleName.DataTextField = "ModuleTitle";
                 drpModuleName.DataValueField = "ModuleID";
                 drpModuleName.DataBind();

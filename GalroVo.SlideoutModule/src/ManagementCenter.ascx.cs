@@ -205,9 +205,8 @@ namespace GalroVo.SlideoutModule
                     TokenItem tokenCurrent = InitTokenCollection[Token];
                     if (tokenCurrent != null && tokenCurrent.Token.ToLower() == Token.ToLower() && itemData.Token.ToLower() == Token.ToLower())
                     {
-                        PortalModuleBase control = new PortalModuleBase();
                         var path = ResolveClientUrl(string.Format("{0}/{1}", TemplateSourceDirectory, tokenCurrent.Src));
-                        control = (PortalModuleBase)LoadControl(path);
+                        PortalModuleBase control = (PortalModuleBase)LoadControl(path);
                         control.ModuleConfiguration = ModuleConfiguration;
                         control.ID = tokenCurrent.Token;
                         control.LocalResourceFile = Localization.GetResourceFile(this, string.Format("{0}.resx", tokenCurrent.Src));

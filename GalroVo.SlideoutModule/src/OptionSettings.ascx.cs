@@ -132,7 +132,6 @@ namespace GalroVo.SlideoutModule
                 // The stylesheet is written before the module settings. If the write throws, no
                 // setting is saved.
                 WriteTextToModuleCssFile(txtStyle.Text, moduleCssPath);
-                ModuleController mdcontr = new ModuleController();
                 mdcontr.UpdateModuleSetting(ModuleId, "rblPanelPosition", rblPanelPosition.SelectedValue);
                 mdcontr.UpdateModuleSetting(ModuleId, "txtPanelWidth", txtPanelWidth.Text);
                 mdcontr.UpdateModuleSetting(ModuleId, "txtPanelHeight", txtPanelHeight.Text);

@@ -135,10 +135,9 @@ namespace GalroVo.SlideoutModule
             // InnerText undoes the escaping done in ExportModule. The content is added as a new
             // en-US row, not updated.
             XmlNode xmlContent = Globals.GetContent(Content, "Content");
-            string _Content = xmlContent.InnerText;
             SlideoutModuleInfo info = new SlideoutModuleInfo();
             info.ModuleId = ModuleID;
-            info.Content = _Content;
+            info.Content = xmlContent.InnerText;
             info.Language = "en-US";
             this.AddModule(info);
 

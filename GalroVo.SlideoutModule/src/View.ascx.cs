@@ -233,13 +233,11 @@ namespace GalroVo.SlideoutModule
 
                     if (mod != null)
                     {
-                        PortalModuleBase objModule = new PortalModuleBase();
-
                         // The control path is built from the application root, so a site in a
                         // virtual directory still resolves mod.ControlSrc.
                         string ctlPath = ResolveClientUrl(Globals.ApplicationPath + "/" + mod.ControlSrc);
 
-                        objModule = (PortalModuleBase)LoadControl(ctlPath);
+                        PortalModuleBase objModule = (PortalModuleBase)LoadControl(ctlPath);
 
                         // The configuration is assigned before the control is added to phContent,
                         // so it is present when the added control catches up on Init.
