@@ -8,37 +8,37 @@ namespace GalroVo.SlideoutModule
         /// <summary>
         /// Keys are always lower-cased tokens, so lookups and adds ignore case.
         /// </summary>
-        private Dictionary<string, TokenItem> _TokenItem = new Dictionary<string, TokenItem>();
+        private Dictionary<string, TokenItem> _TokenItems = new Dictionary<string, TokenItem>();
 
         public TokenItem this[string Token]
         {
             // Gives null for an unknown token; a null token throws before the lookup.
-            get { TokenItem item; return _TokenItem.TryGetValue(Token.ToLower(), out item) ? item : null; }
-            set { _TokenItem[Token.ToLower()] = value; }
+            get { TokenItem item; return _TokenItems.TryGetValue(Token.ToLower(), out item) ? item : null; }
+            set { _TokenItems[Token.ToLower()] = value; }
         }
 
         public int Count
         {
             get
             {
-                return _TokenItem.Count;
+                return _TokenItems.Count;
             }
         }
 
-        public int Add(TokenItem __TokenItem)
+        public int Add(TokenItem tokenItem)
         {
             // Throws ArgumentException on a token already present in any casing. The indexer
             // setter overwrites instead. Returns the new count, e.g. 3 after the third add.
-            _TokenItem.Add(__TokenItem.Token.ToLower(), __TokenItem);
-            return _TokenItem.Count;
+            _TokenItems.Add(tokenItem.Token.ToLower(), tokenItem);
+            return _TokenItems.Count;
         }
 
         public List<TokenItem> ToList()
         {
             List<TokenItem> tokenItemCollection = new List<TokenItem>();
-            foreach (String Token in _TokenItem.Keys)
+            foreach (String Token in _TokenItems.Keys)
             {
-                tokenItemCollection.Add(_TokenItem[Token]);
+                tokenItemCollection.Add(_TokenItems[Token]);
             }
             return tokenItemCollection;
         }
@@ -46,11 +46,11 @@ namespace GalroVo.SlideoutModule
 
     public class TokenItem
     {
-        public TokenItem(string __Token, string __Title, string __Src)
+        public TokenItem(string token, string title, string src)
         {
-            _Token = __Token.ToLower();
-            _Title = __Title;
-            _Src = __Src;
+            _Token = token.ToLower();
+            _Title = title;
+            _Src = src;
         }
 
         public string Token
